@@ -50,13 +50,12 @@ public class Main : Script
             // of them.
             LoadedSound = true;
         }
-        // timerStarted is never cleared. After the first blast the notice flag resets every 20000
-        // ms. For example, a blast at GameTime 10000 sets the deadline to 30000, and the next one
-        // to 50000.
+        // 20000 ms after the last blast the notice is due once, and the timer stops until the next
+        // blast. For example, a blast at GameTime 10000 sets the deadline to 30000.
         if (timerStarted && Game.GameTime > timerWaiter)
         {
             Notified = false;
-            timerWaiter = Game.GameTime + timerInterval;
+            timerStarted = false;
         }
         if (SuicideBombed)
         {
@@ -83,7 +82,7 @@ public class Main : Script
         if (e.KeyCode == IniSettings.JihadPedKey && CanSuicideBomb && LoadedSound && Game.Player.Character.IsAlive)
         {
             // Every existing ped within 7 units explodes in turn. Each one waits 2.5 s and
-            // restarts the cooldown. An empty array shows no subtitle.
+            // restarts the cooldown.
             Ped[] nearbyPeds = World.GetNearbyPeds(Game.Player.Character, 7.0f);
             foreach (var ped in nearbyPeds)
             {
@@ -101,6 +100,10 @@ public class Main : Script
                 {
                     UI.ShowSubtitle("No nearby ped found.", 2000);
                 };
+            }
+            if (nearbyPeds.Length == 0)
+            {
+                UI.ShowSubtitle("No nearby ped found.", 2000);
             }
         }
         else if (e.KeyCode == IniSettings.JihadPedKey && !CanSuicideBomb && LoadedSound)

@@ -72,9 +72,22 @@ public class MainTests : IDisposable
     }
 
     [Fact]
+    public void PedBlastWithNoPedNearShowsSubtitleAndStartsNoCooldown()
+    {
+        Assert.Equal(new[] { "200 subtitle No nearby ped found. (2000 ms)", "1300" + Blast }, Run("ped 9 0 0", "K", "J"));
+    }
+
+    [Fact]
     public void CooldownBlocksBothKeysUntilTheRearmNotice()
     {
         Assert.Equal(new[] { "1100" + Blast, "2700" + Busy, "2800" + Busy, "21200" + Rearmed, "25200 notification hidden", "29000" + Blast },
             Run("J", "K", "J", "wait 25000", "J"));
+    }
+
+    [Fact]
+    public void EveryBlastGetsItsFullCooldownAfterAPause()
+    {
+        Assert.Equal(new[] { "1100" + Blast, "21200" + Rearmed, "25200 notification hidden", "58900" + Blast, "75600" + Busy },
+            Run("J", "wait 25000", "wait 30000", "J", "wait 15000", "J"));
     }
 }
