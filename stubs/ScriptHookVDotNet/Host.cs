@@ -11,7 +11,7 @@ namespace GTA
 {
     public static class Host
     {
-        public const int Step = 100;
+        private const int Step = 100;
 
         public static void Show(string text)
         {
