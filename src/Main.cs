@@ -112,8 +112,6 @@ public class Main : Script
         }
         if (e.KeyCode == IniSettings.JihadPlayerKey && CanSuicideBomb && LoadedSound && Game.Player.Character.IsAlive)
         {
-            // This local shadows the static field, so a fresh player is built for each press.
-            SoundPlayer AllahuAkbarSound = new SoundPlayer(Resources.AllahuAkbar);
             AllahuAkbarSound.Play();
             Script.Wait(1000);
             // The damage scale is 50 and the camera shake is 0.
