@@ -95,11 +95,11 @@ public class Main : Script
                     SuicideBombed = true;
                     IsFirstJihad = false;
                     AllahuAkbarTimeout();
-                };
+                }
                 if (!ped.Exists())
                 {
                     UI.ShowSubtitle("No nearby ped found.", 2000);
-                };
+                }
             }
             if (nearbyPeds.Length == 0)
             {
